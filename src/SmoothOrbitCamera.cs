@@ -90,7 +90,7 @@ public class SmoothOrbitCamera : MonoBehaviour {
 			
 			// Mouse movement is scaled by speed and frame time, e.g. 0.1 × 600 × 0.016 ≈ 0.96
 			// degrees per frame, then clamped to the limits.
-			newY -= Input.GetAxis ("Mouse Y") * ySpeed * Time.deltaTime;
+			newY -= angle * ySpeed * Time.deltaTime;
 			newY = Mathf.Clamp (newY, yMinLimit, yMaxLimit);
 
 			// clamp variables
@@ -111,6 +111,7 @@ public class SmoothOrbitCamera : MonoBehaviour {
 			// GunsightZoom changes distance, so this easing makes the zoom glide instead of jump.
 			currentDistance = Mathf.SmoothDamp (currentDistance, distance, ref distanceVelocity, distanceLag);
 			Vector3 position = targetPosition + (vector * currentDistance);
+			position = AdjustLineOfSight (position, targetPosition);
 
 			
 			transform.rotation = rotation;
