@@ -105,7 +105,7 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height){ this.x = x; this.y = y; this.width = width; this.height = height; }
-		public override string ToString (){ return FormattableString.Invariant($"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})"); }
+		public override string ToString (){ return FormattableString.Invariant($"({x:F2}, {y:F2}, {width:F2}, {height:F2})"); }
 	}
 
 	public struct Color {
