@@ -107,6 +107,9 @@ public class CameraTests {
 	public void OrbitCameraSettlesBehindThePlayer (){
 		Example example = new Example();
 		Assert.True(Screen.lockCursor && !Screen.showCursor);
+		Rigidbody body = example.mainCamera.gameObject.AddComponent<Rigidbody>();
+		example.orbit.Start();
+		Assert.True(body.freezeRotation);
 		example.Frame("0 0 0 0");
 		AssertNear(new Vector3(0, 1, -1), example.mainCamera.transform.position);
 		Frames(example, "0 0 90 0", 200);

@@ -25,8 +25,8 @@ namespace UnityEngine {
 					enter = System.Math.Max(enter, System.Math.Min(a, b));
 					exit = System.Math.Min(exit, System.Math.Max(a, b));
 				}
-				// A line that starts inside a box does not hit it.
-				if (enter >= 0 && enter <= exit && enter <= 1 && enter < nearest)
+				// A line that starts inside a box, or on its surface, does not hit it.
+				if (enter > 0 && enter <= exit && enter <= 1 && enter < nearest)
 					nearest = enter;
 			}
 			if (nearest == float.MaxValue)
