@@ -7,13 +7,13 @@ using UnityEngine;
 
 public class Example {
 	public readonly GameObject player = new GameObject("Player");
-	public readonly CharacterController playerCollider;
+	private readonly CharacterController playerCollider;
 	public readonly Camera mainCamera, zoneCamera;
 	public readonly SmoothOrbitCamera orbit;
 	public readonly GunsightZoom zoom;
 	public readonly CameraRayCast rayCast;
 	public readonly FixedCameraZone zone;
-	public readonly Collider zoneBox;
+	private readonly Collider zoneBox;
 	public readonly CameraManager manager;
 	private int frame;
 

@@ -34,7 +34,7 @@ namespace UnityEngine {
 			Quaternion qx = new Quaternion(MathF.Sin(x * h), 0, 0, MathF.Cos(x * h));
 			Quaternion qy = new Quaternion(0, MathF.Sin(y * h), 0, MathF.Cos(y * h));
 			Quaternion qz = new Quaternion(0, 0, MathF.Sin(z * h), MathF.Cos(z * h));
-			return qy * qx * qz;
+			return Multiply(Multiply(qy, qx), qz);
 		}
 
 		public Vector3 eulerAngles {
@@ -50,7 +50,7 @@ namespace UnityEngine {
 			return (radians * Mathf.Rad2Deg % 360 + 360) % 360;
 		}
 
-		public static Quaternion operator * (Quaternion a, Quaternion b){
+		private static Quaternion Multiply (Quaternion a, Quaternion b){
 			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
 				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,

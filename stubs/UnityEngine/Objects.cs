@@ -95,7 +95,7 @@ namespace UnityEngine {
 
 		public Transform parent {
 			get { return m_parent; }
-			set { m_parent?.children.Remove(this); m_parent = value; value?.children.Add(this); }
+			set { m_parent = value; value.children.Add(this); }
 		}
 
 		public void LookAt (Transform target){
