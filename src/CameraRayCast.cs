@@ -27,7 +27,7 @@ public class CameraRayCast : MonoBehaviour {
 		// we grab its y component, that's where we shoot to.  can aim downward!
 		forward.y = transform.forward.y;
  		// get the point & cache it in the weapon target for other game objects possibly later
-		weaponTarget.position = weaponObject.position + forward*range;
+		weaponTarget.position = weaponObject.position + forward.normalized*range;
 		RaycastHit hit = new RaycastHit();
 
 		// No layer mask is passed, so the default raycast layers decide what stops the line.
