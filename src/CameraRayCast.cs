@@ -28,7 +28,7 @@ public class CameraRayCast : MonoBehaviour {
 		forward.y = transform.forward.y;
  		// get the point & cache it in the weapon target for other game objects possibly later
 		weaponTarget.position = weaponObject.position + forward.normalized*range;
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 
 		// No layer mask is passed, so the default raycast layers decide what stops the line.
 		if (Physics.Linecast (weaponObject.position, weaponTarget.position, out hit))

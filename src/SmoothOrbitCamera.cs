@@ -122,7 +122,7 @@ public class SmoothOrbitCamera : MonoBehaviour {
 	}
 	
 	public virtual Vector3  AdjustLineOfSight ( Vector3 newPosition ,   Vector3 target  ){
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		if (Physics.Linecast (target, newPosition, out hit, lineOfSightMask.value)) {
 			// reset for smoothdamp
 			distanceVelocity = 0;
@@ -136,7 +136,7 @@ public class SmoothOrbitCamera : MonoBehaviour {
 	}
 
 	public virtual void  AdjustSideCollisions (){
-		RaycastHit sideHitLeft = new RaycastHit();
+		RaycastHit sideHitLeft;
 		// A wall closer than sideMinDistance pushes the camera out to exactly that distance; the
 		// right check then uses the already moved position.
 		if (Physics.Raycast (transform.position, -transform.right, out sideHitLeft, sideMinDistance, lineOfSightMask.value))
@@ -144,7 +144,7 @@ public class SmoothOrbitCamera : MonoBehaviour {
 			transform.position = sideHitLeft.point + ((transform.position - sideHitLeft.point).normalized * sideMinDistance);
 		}
 		
-		RaycastHit sideHitRight = new RaycastHit();	
+		RaycastHit sideHitRight;	
 		if (Physics.Raycast (transform.position, transform.right, out sideHitRight, sideMinDistance, lineOfSightMask.value))
 		{
 			transform.position = sideHitRight.point + ((transform.position - sideHitRight.point).normalized * sideMinDistance);
