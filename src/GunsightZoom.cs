@@ -17,8 +17,7 @@ public class GunsightZoom : MonoBehaviour {
 	public virtual void  Update (){
 		// dampVelocityField carries SmoothDamp state between frames; the field of view eases
 		// toward the value set on the previous frame.
-		float fov = Mathf.SmoothDamp (camera.fieldOfView, nextField, ref dampVelocityField, zoomLag);
-		camera.fieldOfView = fov;
+		camera.fieldOfView = Mathf.SmoothDamp (camera.fieldOfView, nextField, ref dampVelocityField, zoomLag);
 		// Holding Sights narrows to 40 and pulls the orbit camera in to 0.4; releasing restores 50
 		// and 1. A SmoothOrbitCamera is required on this object.
 		if (Input.GetButton("Sights")) {
