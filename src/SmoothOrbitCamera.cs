@@ -86,11 +86,11 @@ public class SmoothOrbitCamera : MonoBehaviour {
 		
 		if (target) {
 			newY = y;
-			float angle = (!invertY) ? Input.GetAxis ("Mouse Y") : Input.GetAxis ("Mouse Y") * -1;
+			float mouseY = (!invertY) ? Input.GetAxis ("Mouse Y") : Input.GetAxis ("Mouse Y") * -1;
 			
 			// Mouse movement is scaled by speed and frame time, e.g. 0.1 × 600 × 0.016 ≈ 0.96
 			// degrees per frame, then clamped to the limits.
-			newY -= angle * ySpeed * Time.deltaTime;
+			newY -= mouseY * ySpeed * Time.deltaTime;
 			newY = Mathf.Clamp (newY, yMinLimit, yMaxLimit);
 
 			// clamp variables
@@ -106,11 +106,11 @@ public class SmoothOrbitCamera : MonoBehaviour {
 			// calculate the desired distance & generate position
 			Vector3 targetPosition = target.position + targetOffset;
 			// Direction from the target back toward the camera.
-			Vector3 vector = rotation * -Vector3.forward;
+			Vector3 direction = rotation * -Vector3.forward;
 
 			// GunsightZoom changes distance, so this easing makes the zoom glide instead of jump.
 			currentDistance = Mathf.SmoothDamp (currentDistance, distance, ref distanceVelocity, distanceLag);
-			Vector3 position = targetPosition + (vector * currentDistance);
+			Vector3 position = targetPosition + (direction * currentDistance);
 			position = AdjustLineOfSight (position, targetPosition);
 
 			
